@@ -118,7 +118,7 @@ public class MainScript : MonoBehaviour
     {
         // The stored flag is inverted, then both the panel icons and the audio sources are
         // refreshed.
-        bool MusicOnOffBool = Convert.ToBoolean(PlayerPrefs.GetInt("MusicOnOff"));
+        bool MusicOnOffBool = Convert.ToBoolean(PlayerPrefs.GetInt("MusicOnOff", 1));
         MusicOnOffBool = !MusicOnOffBool;
         PlayerPrefs.SetInt("MusicOnOff", (Convert.ToInt32(MusicOnOffBool)));
         OpenSettingsPanel("ForSettings");
@@ -126,7 +126,7 @@ public class MainScript : MonoBehaviour
     }
     public void SoundOnOff()
     {
-        bool SoundOnOffBool = Convert.ToBoolean(PlayerPrefs.GetInt("SoundOnOff"));
+        bool SoundOnOffBool = Convert.ToBoolean(PlayerPrefs.GetInt("SoundOnOff", 1));
         SoundOnOffBool = !SoundOnOffBool;
         PlayerPrefs.SetInt("SoundOnOff", (Convert.ToInt32(SoundOnOffBool)));
         OpenSettingsPanel("ForSettings");

@@ -14,8 +14,8 @@ public class WonScript : MonoBehaviour
     void Start()
     {
         KazanmaAnimator.speed = 0;
-        // The level is read once at start; without a saved key this is 0, so a win saves 1.
-        NwLevel = PlayerPrefs.GetInt("PlayerLevel");
+        // The level is read once at start; without a saved key this is 1, as in MainScript, so a win saves 2.
+        NwLevel = PlayerPrefs.GetInt("PlayerLevel", 1);
     }
     void OnTriggerEnter(Collider other)
     {

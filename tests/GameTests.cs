@@ -63,4 +63,43 @@ public class GameTests
         Assert.Equal("42", MainScript.Instance.HighScoreText.text);
         Assert.DoesNotContain("not shown", Game.Command("click Play"));
     }
+
+    [Fact]
+    public void WinningLevelOneSavesLevelTwoAndNextLevelOpensIt()
+    {
+        Launch();
+        Play();
+        Transform obstacle = GameObject.FindGameObjectWithTag("Engel").transform;
+        WaitUntil(() => Ball.transform.position.z > obstacle.position.z - 3);
+        Game.Command("hold");
+        Game.Command("release");
+        WonScript won = Ball.GetComponent<WonScript>();
+        WaitUntil(() => won.KazanmaCanvas.enabled);
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayerLevel"));
+        Assert.Equal((int)Levels.Score, PlayerPrefs.GetInt("HigScore"));
+        Game.Command("click NextLevel");
+        Game.Wait(2.1f);
+        Assert.Equal(2, Levels.NowLevel);
+        Assert.True(MainScript.Instance.PlayerAnimator.GetBool("StartingNewLevel"));
+    }
+
+    [Fact]
+    public void MusicAndSoundTapsUnmuteAndAreKept()
+    {
+        Launch();
+        Game.Wait(0.02f);
+        MainScript main = MainScript.Instance;
+        Game.Command("click Settings");
+        Assert.True(main.SettingsCanvas.enabled && main.MusicCrossImage.enabled && main.SoundCrossImage.enabled);
+        Game.Command("click Music");
+        Assert.False(main.MusicCrossImage.enabled);
+        Game.Command("click Sound");
+        Assert.False(main.SoundCrossImage.enabled);
+        Game.Command("click CloseSettings");
+        Assert.True(main.MainCanvas.enabled && !main.SettingsCanvas.enabled);
+        Game.Launch();
+        Game.Wait(0.02f);
+        Assert.False(GameObject.FindGameObjectWithTag("BackMusic").GetComponent<AudioSource>().mute);
+        Assert.False(Ball.GetComponent<AudioSource>().mute);
+    }
 }
