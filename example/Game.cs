@@ -33,9 +33,11 @@ public static class Game
     {
         for (int i = (int)Math.Round(seconds / 0.02f); i > 0; i--)
         {
+            TemelHareket ball = TemelHareket.Instance;
             PlayerLoop.Frame();
-            // The looping bounce clip's landing event, every 0.4 s while the game is not paused.
-            if (++frames % 20 == 0 && Time.timeScale > 0)
+            // The looping bounce clip's landing event, every 0.4 s while the game is not paused; a
+            // scene loaded in this frame has not started yet.
+            if (++frames % 20 == 0 && Time.timeScale > 0 && ball == TemelHareket.Instance)
             {
                 TemelHareket.Instance.gameObject.SendMessage("CreateStain");
             }
