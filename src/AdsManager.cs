@@ -67,27 +67,29 @@ public class AdsManager : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            // Pauses the game while the ad plays; only ContiuneGameButtonClick sets the time scale
-            // back to 1.
+            // Pauses the game while the ad plays; after a finished ad ContiuneGameButtonClick sets
+            // the time scale back to 1, after any other result ShowResul does.
             Time.timeScale = 0;
             var options = new ShowOptions { resultCallback = ShowResul };
             Advertisement.Show("rewardedVideo", options);
         }
     }
     /// <summary>
-    /// Only a finished ad grants the continue; skipped or failed results leave the lose screen in
-    /// place.
+    /// Only a finished ad grants the continue; skipped or failed results resume time so the
+    /// countdown goes on to the lose screen.
     /// </summary>
     private void ShowResul(ShowResult showResult)
     {
         switch (showResult)
         {
             case ShowResult.Skipped:
+                Time.timeScale = 1;
                 break;
             case ShowResult.Finished:
                 Dead.Instance.ContiuneGame();
                 break;
             case ShowResult.Failed:
+                Time.timeScale = 1;
                 break;
         }
     }

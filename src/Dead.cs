@@ -24,6 +24,7 @@ public class Dead : MonoBehaviour
     public GameObject BestScore;
     public Transform playerTransform;
     GameObject CollisionObject;
+    IEnumerator ExtraLifePanel;
     void Awake()
     {
         Instance = this;
@@ -57,7 +58,7 @@ public class Dead : MonoBehaviour
     {
         if (other.gameObject.tag == "Engel" && MainScript.Instance.isPlaying)
         {
-            StartCoroutine(SeeExtraLifePanel());
+            StartCoroutine(ExtraLifePanel = SeeExtraLifePanel());
             DeadCorrect = true;
             CollisionObject = other.gameObject;
             MainScript.Instance.isPlaying = false;
@@ -113,8 +114,8 @@ public class Dead : MonoBehaviour
         }
     }
     /// <summary>
-    /// Removes the obstacle that was hit so the resumed run does not collide with it again, and
-    /// clears DeadCorrect so the pending countdown does not show the lose screen.
+    /// Removes the obstacle that was hit so the resumed run does not collide with it again, clears
+    /// DeadCorrect and stops the pending countdown so it does not show the lose screen.
     /// </summary>
     public void ContiuneGame()
     {
@@ -123,7 +124,7 @@ public class Dead : MonoBehaviour
         ContiuneGameCanvas.enabled = true;
         WatchVideoCanvas.enabled = false;
         DeadCorrect = false;
-        StopCoroutine(SeeExtraLifePanel());
+        StopCoroutine(ExtraLifePanel);
     }
     /// <summary>
     /// Undoes everything SeeExtraLifePanel and RewardedVideoWatch changed, including the paused

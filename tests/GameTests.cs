@@ -231,9 +231,11 @@ public class GameTests
         Assert.Null(GameObject.FindGameObjectWithTag("Engel"));
         Assert.True(Ball.transform.position.z > z + 5 && !dead.YanmaCanvas.enabled);
 
-        ReachObstacle(ShowResult.Skipped);
+        dead = ReachObstacle(ShowResult.Skipped);
         Game.Command("click WatchVideo");
         Assert.Contains("not shown", Game.Command("click Continue"));
+        Game.Wait(2.2f);
+        Assert.True(dead.YanmaCanvas.enabled);
 
         dead = ReachObstacle(ShowResult.Finished);
         Game.Wait(2.2f);
