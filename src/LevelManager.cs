@@ -79,8 +79,7 @@ public class LevelManager : MonoBehaviour
         // and before the slider and stars, which use the total length.
         for (int i = 0; i < LevellerVeAyarlar[NowLevel].LevelParts.Length; i++)
         {
-            int Path = LevellerVeAyarlar[NowLevel].LevelParts[i];
-            CreatePrefabPath(Path);
+            CreatePrefabPath(LevellerVeAyarlar[NowLevel].LevelParts[i]);
         }
         PaintPlayer(CollorSections);
         // The 1.7 matches the z scale given to PathParent below, so the slider max covers the
@@ -108,8 +107,8 @@ public class LevelManager : MonoBehaviour
         var BoxSections = ClonedPath.GetComponentsInChildren<MeshRenderer>();
         for (int i = 0; i < BoxSections.Length; i++)
         {
-            BoxSections[i].GetComponent<MeshRenderer>().materials[0].EnableKeyword("_EmissionColor");
-            BoxSections[i].GetComponent<MeshRenderer>().materials[0].SetColor("_EmissionColor", MainColor1);
+            BoxSections[i].materials[0].EnableKeyword("_EmissionColor");
+            BoxSections[i].materials[0].SetColor("_EmissionColor", MainColor1);
         }
         LevelClonePathLenght += (PrefabYolUzunluk[PathId] / 2);
     }
@@ -147,8 +146,7 @@ public class LevelManager : MonoBehaviour
     }
     void FixedUpdate()
     {
-        float ListeTurNo = Player.transform.position.z;
-        LevelSeeSlider.value = ListeTurNo;
+        LevelSeeSlider.value = Player.transform.position.z;
         if (MainScript.Instance.isPlaying)
         {
             // NowLevel / 100 is integer division, so the multiplier is 1 below level 100 and adds
@@ -176,7 +174,7 @@ public class LevelManager : MonoBehaviour
         {
             // Stars are spread evenly from the far end back toward the start with a jitter of
             // -3..2, then shifted 15 forward.
-            float StarZ = LevelClonePathLenght - ((((LevelClonePathLenght / StarCount) * (i + 1))) + (Random.Range(-3, 3))) + 15;
+            float StarZ = LevelClonePathLenght - (LevelClonePathLenght / StarCount * (i + 1) + Random.Range(-3, 3)) + 15;
             float StarY = Random.Range(3, 5);
             Instantiate(StarGm, new Vector3(0, StarY, StarZ), Quaternion.identity);
         }
@@ -187,7 +185,6 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void AddScore()
     {
-        float i = Random.Range(Score / 10, Score / 7);
-        Score += i;
+        Score += Random.Range(Score / 10, Score / 7);
     }
 }

@@ -45,8 +45,7 @@ public class TemelHareket : MonoBehaviour
         HedefPoint = Vector3.zero;
         // Integer division, so difficulty stays 1 below level 100; gravity and speed scale with
         // it.
-        float ZorlukFormula = (LevelManager.Instance.NowLevel / 100);
-        ZorlukLevel = 1f + ZorlukFormula;
+        ZorlukLevel = 1f + LevelManager.Instance.NowLevel / 100;
         Physics.gravity = new Vector3(0, -46.5f * ZorlukLevel, 0);
         AsilHiz = Hiz * ZorlukLevel;
         InvokeRepeating("BugFormula",0,0.5f);
@@ -91,8 +90,7 @@ public class TemelHareket : MonoBehaviour
             HoldTime += Time.deltaTime * ZorlukLevel;
             float Xr = Mathf.Clamp(HoldTime, 0, 1);
             HoldValue = Mathf.Lerp(0, 0.4f, Xr);
-            float XrLocalScale = Xr;
-            TouchPosImageRect.localScale = new Vector3(XrLocalScale, XrLocalScale, 1);
+            TouchPosImageRect.localScale = new Vector3(Xr, Xr, 1);
         }
         if (MainScript.Instance.isPlaying)
         {
