@@ -67,32 +67,32 @@ public class LevelManager : MonoBehaviour
     {
         NowLevelText.text = NowLevel.ToString();
         NextLevelText.text = (NowLevel + 1).ToString();
-        int CollorSections = NowLevel;
-        while (CollorSections > 19)
+        int ColorSection = NowLevel;
+        while (ColorSection > 19)
         {
-            CollorSections -= 10;
+            ColorSection -= 10;
         }
-        MainColor1 = LevelRenkIkilileri[CollorSections].colorMain1;
-        MainColor2 = LevelRenkIkilileri[CollorSections].colorMain2;
-        BallColor = LevelRenkIkilileri[CollorSections].BallColor;
+        MainColor1 = LevelRenkIkilileri[ColorSection].colorMain1;
+        MainColor2 = LevelRenkIkilileri[ColorSection].colorMain2;
+        BallColor = LevelRenkIkilileri[ColorSection].BallColor;
         // Parts must be created before PaintPlayer, which reads the last child as the finish line,
         // and before the slider and stars, which use the total length.
         for (int i = 0; i < LevellerVeAyarlar[NowLevel].LevelParts.Length; i++)
         {
             CreatePrefabPath(LevellerVeAyarlar[NowLevel].LevelParts[i]);
         }
-        PaintPlayer(CollorSections);
+        PaintPlayer(ColorSection);
         // The 1.7 matches the z scale given to PathParent below, so the slider max covers the
         // stretched track length.
         LevelSeeSlider.maxValue = LevelClonePathLenght * 1.7f;
-        CreateStar(CollorSections);
+        CreateStar(ColorSection);
         StainMat.SetColor("_Color", BallColor);
         PathParent.position = new Vector3(0, 0, 5);
         PathParent.transform.localScale = new Vector3(1, 1, 1.7f);
         Color TextAndCubeColor = new Color(MainColor2.r + 0.3f, MainColor2.g + 0.3f, MainColor2.b + 0.3f, 1);
         GameCubeMap.SetColor("_Tint", TextAndCubeColor);
         PartMaterialOfPath.SetColor("_EmissionColor", MainColor2);
-        GameCubeMap.SetFloat("_Exposure", LevelRenkIkilileri[CollorSections].ExposureLevel);
+        GameCubeMap.SetFloat("_Exposure", LevelRenkIkilileri[ColorSection].ExposureLevel);
     }
     /// <summary>
     /// Each part is centred at half its length past the running total, then the total moves on by
@@ -120,15 +120,15 @@ public class LevelManager : MonoBehaviour
         GameTextMaterial.color = MainColor2;
         GameObject FinishLine = PathParent.transform.GetChild(PathParent.transform.childCount - 1).gameObject;
         ParticleSystem ScorePartLeft = FinishLine.GetComponentInChildren<ParticleSystem>();
-        var mainModule2 = ScorePartLeft.main;
+        var mainModule = ScorePartLeft.main;
         // The finish particles preview the next level's colour; index 19 wraps to 0.
         if (Lvl != 19)
         {
-            mainModule2.startColor = LevelRenkIkilileri[Lvl + 1].colorMain2;
+            mainModule.startColor = LevelRenkIkilileri[Lvl + 1].colorMain2;
         }
         else
         {
-            mainModule2.startColor = LevelRenkIkilileri[0].colorMain2;
+            mainModule.startColor = LevelRenkIkilileri[0].colorMain2;
         }
         for (int i = 0; i < UIImages.Length; i++)
         {

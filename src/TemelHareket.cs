@@ -39,8 +39,8 @@ public class TemelHareket : MonoBehaviour
         PitClip = PitSound.clip;
         // Touch marker scale grows one step per 200 pixels of width, using integer division, e.g.
         // 1080 gives 5.
-        int ScreenWidth = Screen.width / 200;
-        TouchPosGm.transform.localScale = new Vector3(ScreenWidth, ScreenWidth, 1);
+        int TouchPosScale = Screen.width / 200;
+        TouchPosGm.transform.localScale = new Vector3(TouchPosScale, TouchPosScale, 1);
         myRb = GetComponent<Rigidbody>();
         HedefPoint = Vector3.zero;
         // Integer division, so difficulty stays 1 below level 100; gravity and speed scale with
@@ -78,8 +78,8 @@ public class TemelHareket : MonoBehaviour
             myRb.angularVelocity = Vector3.zero;
             myRb.velocity = new Vector3(0, 0, AsilHiz);
             // Jump force grows at half the rate of difficulty, e.g. difficulty 2 gives 1.5.
-            float bnXy = ((ZorlukLevel - 1) / 2) + 1;
-            myRb.AddForce(new Vector3(0, 500 * JumpPower * ForcePower * bnXy, 0), ForceMode.Force);
+            float JumpDifficulty = ((ZorlukLevel - 1) / 2) + 1;
+            myRb.AddForce(new Vector3(0, 500 * JumpPower * ForcePower * JumpDifficulty, 0), ForceMode.Force);
         }
     }
     void JumpFalse() { GetComponent<Animator>().SetBool("Jump", false); }
@@ -88,9 +88,9 @@ public class TemelHareket : MonoBehaviour
         if (Holding)
         {
             HoldTime += Time.deltaTime * ZorlukLevel;
-            float Xr = Mathf.Clamp(HoldTime, 0, 1);
-            HoldValue = Mathf.Lerp(0, 0.4f, Xr);
-            TouchPosImageRect.localScale = new Vector3(Xr, Xr, 1);
+            float HoldProgress = Mathf.Clamp(HoldTime, 0, 1);
+            HoldValue = Mathf.Lerp(0, 0.4f, HoldProgress);
+            TouchPosImageRect.localScale = new Vector3(HoldProgress, HoldProgress, 1);
         }
         if (MainScript.Instance.isPlaying)
         {
